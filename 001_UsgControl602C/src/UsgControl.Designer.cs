@@ -159,6 +159,7 @@ namespace UsgControl_602C
             0,
             0,
             -2147483648});
+            this.numeric_Power.ValueChanged += new System.EventHandler(this.numeric_Power_ValueChanged);
             // 
             // checkBox_ExRef
             // 

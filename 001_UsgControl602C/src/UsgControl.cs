@@ -119,6 +119,38 @@ namespace UsgControl_602C
 
         }
 
+        private void numeric_Power_ValueChanged(object sender, EventArgs e)
+        {
+            if (!device.Open())
+            {
+                MessageBox.Show(
+                    "Fail To Open Device.",
+                    "USG602C",
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Error);
+            }
+            else
+            {
+                device.Power = (double)numeric_Power.Value;
+                if (!device.SetPower())
+                {
+                    MessageBox.Show(
+                        "Fail To Set Power.",
+                        "USG602C",
+                        MessageBoxButtons.OK,
+                        MessageBoxIcon.Error);
+                }
+                else if (!device.Close())
+                {
+                    MessageBox.Show(
+                        "Fail To Close Device.",
+                        "USG602C",
+                        MessageBoxButtons.OK,
+                        MessageBoxIcon.Error);
+                }
+            }
+        }
+
         private void checkBox_Output_CheckedChanged(object sender, EventArgs e)
         {
             if (!device.Open())
