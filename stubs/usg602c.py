@@ -5,7 +5,8 @@ It opens a pseudo-terminal, links its slave end at a free /dev/ttyACM<n> and wri
 that USG602C.CheckPort reads into Mono's registry store, then answers the device's commands.
 
     usg602c.py [options]              run until stdin closes; the port is printed when ready
-    usg602c.py [options] CMD [ARG..]  run CMD with the pty preload library, then stop
+    usg602c.py [options] CMD [ARG..]  run CMD with the pty preload library and USG602C_PORT set,
+                                      then stop
 
 Run as root (it writes to /dev and to Mono's registry store)."""
 import argparse, os, signal, subprocess, sys, threading, tty
@@ -90,7 +91,7 @@ def main():
             if not os.path.exists(PRELOAD):
                 subprocess.check_call(["gcc", "-shared", "-fPIC", "-o", PRELOAD,
                                        os.path.join(HERE, "ptyioctl.c"), "-ldl"])
-            env = dict(os.environ, LD_PRELOAD=PRELOAD)
+            env = dict(os.environ, LD_PRELOAD=PRELOAD, USG602C_PORT=port)
             return subprocess.call(args.command, env=env)
         sys.stdin.read()
     finally:
