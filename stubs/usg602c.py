@@ -52,7 +52,7 @@ class Device:
                     os.write(master, (self.answer(line.decode("ascii", "replace")) + "\n").encode())
 
 
-def registry_dir(args, port):
+def registry_dir(args):
     store = os.environ.get("MONO_REGISTRY_PATH", "/etc/mono/registry")
     return os.path.join(store, "LocalMachine", "system", "currentcontrolset", "enum", "usb",
                         "vid_2047&pid_" + args.pid.lower(), "standin%d" % os.getpid())
@@ -77,7 +77,7 @@ def main():
             break
         except FileExistsError:
             n += 1
-    entry = registry_dir(args, port)
+    entry = registry_dir(args)
     try:
         os.makedirs(entry)
         with open(os.path.join(entry, "values.xml"), "w") as f:
