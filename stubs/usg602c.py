@@ -9,7 +9,7 @@ that USG602C.CheckPort reads into Mono's registry store, then answers the device
                                       then stop
 
 Run as root (it writes to /dev and to Mono's registry store)."""
-import argparse, os, signal, subprocess, sys, threading, tty
+import argparse, os, signal, subprocess, sys, threading, time, tty
 
 HERE = os.path.dirname(os.path.abspath(__file__))
 PRELOAD = os.path.join(HERE, "ptyioctl.so")
@@ -49,7 +49,12 @@ class Device:
             *lines, pending = pending.split(b"\n")
             for line in lines:
                 if line.strip():
-                    os.write(master, (self.answer(line.decode("ascii", "replace")) + "\n").encode())
+                    answer = (self.answer(line.decode("ascii", "replace")) + "\n").encode()
+                    if self.args.split:
+                        os.write(master, answer[:1])
+                        time.sleep(0.05)
+                        answer = answer[1:]
+                    os.write(master, answer)
 
 
 def registry_dir(args):
@@ -64,6 +69,7 @@ def main():
     parser.add_argument("--rev", default="0202")
     parser.add_argument("--sn", default="SN0001")
     parser.add_argument("--no-ref", action="store_true", help="no external reference present")
+    parser.add_argument("--split", action="store_true", help="each answer arrives in two pieces")
     parser.add_argument("command", nargs=argparse.REMAINDER)
     args = parser.parse_args()
 

@@ -1,6 +1,8 @@
+using System.Globalization;
 using System.IO.Ports;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 
 using obnoNix;
@@ -37,7 +39,7 @@ namespace UsgControl_602C.Tests
         }
 
         [Fact]
-        public void WriteReturnsTheAnswerAndReportsFailures()
+        public async Task WriteReturnsTheAnswerAndReportsFailures()
         {
             USG602C device = StandIn.Open(StandIn.MainPort);
             bool success;
@@ -55,8 +57,12 @@ namespace UsgControl_602C.Tests
             device.Write(new byte[5], out success);
             Assert.False(success);
 
-            device.Retry = false;
             device.TimeOut = 200;
+            bool[] answered = { true, true };
+            Task writes = Task.Run(() => { device.Write("", out answered[0]); device.Write(new byte[128], out answered[1]); });
+            Assert.Same(writes, await Task.WhenAny(writes, Task.Delay(5000)));
+            Assert.Equal(new[] { false, false }, answered);
+            device.Retry = false;
             device.Write("", out success);
             Assert.False(success);
             device.Close();
@@ -65,31 +71,40 @@ namespace UsgControl_602C.Tests
         [Fact]
         public void SettingsReachTheDeviceAndLockFollowsTheReference()
         {
-            using (StandIn standIn = new StandIn("--no-ref --sn SN42"))
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
             {
-                USG602C device = StandIn.Open(standIn.Port);
-                device.Frequency = 4200000000;
-                device.Power = -33.25;
-                device.Output = true;
-                device.ExtREF = true;
-                Assert.True(device.SetFrequency());
-                Assert.True(device.SetPower());
-                Assert.True(device.SetOutput());
-                Assert.True(device.SetExtRef());
-                Assert.False(device.QueryLockStatus());
-                device.Close();
+                using (StandIn standIn = new StandIn("--no-ref --split --sn SN42"))
+                {
+                    USG602C device = StandIn.Open(standIn.Port);
+                    device.Frequency = 4200000000;
+                    device.Power = -33.25;
+                    device.Output = true;
+                    device.ExtREF = true;
+                    Assert.True(device.SetFrequency());
+                    Assert.True(device.SetPower());
+                    Assert.True(device.SetOutput());
+                    Assert.True(device.SetExtRef());
+                    Assert.False(device.QueryLockStatus());
+                    device.Close();
 
-                USG602C reader = StandIn.Open(standIn.Port);
-                Assert.True(reader.QueryDevice());
-                Assert.Equal("SN42", reader.DeviceSN);
-                Assert.Equal(4200000000UL, reader.Frequency);
-                Assert.Equal(-33.25, reader.Power);
-                Assert.True(reader.Output);
-                Assert.True(reader.ExtREF);
-                reader.ExtREF = false;
-                Assert.True(reader.SetExtRef());
-                Assert.True(reader.QueryLockStatus());
-                reader.Close();
+                    USG602C reader = StandIn.Open(standIn.Port);
+                    Assert.True(reader.QueryDevice());
+                    Assert.Equal("SN42", reader.DeviceSN);
+                    Assert.Equal(4200000000UL, reader.Frequency);
+                    Assert.Equal(-33.25, reader.Power);
+                    Assert.True(reader.Output);
+                    Assert.True(reader.ExtREF);
+                    reader.ExtREF = false;
+                    Assert.True(reader.SetExtRef());
+                    Assert.True(reader.QueryLockStatus());
+                    reader.Close();
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
             }
         }
     }

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Resources;
 using Microsoft.Win32;
 using System.Threading;
+using System.Globalization;
 
 namespace obnoNix
 {
@@ -141,14 +142,14 @@ namespace obnoNix
                 // NewLine, each command therefore ends in two line terminators.
                 serPort.WriteLine(cmd + " " + parm + "\n");
                 int tick = 0;
-                while (serPort.BytesToRead < parm.Length)
+                // The reply is read until its line ending arrives.
+                while (serPort.BytesToRead == 0 || !(s += serPort.ReadExisting()).EndsWith("\n"))
                 {
                     tick ++;
                     if (tick > 5000)
                         break;
                       Thread.Sleep(2);
                 }
-                s = serPort.ReadExisting();
                 if (tick >= 5000 )
                 {
                     success = false;
@@ -185,18 +186,19 @@ namespace obnoNix
                 if (serPort.BytesToRead > 0)
                     serPort.ReadExisting();
                 serPort.WriteLine(cmd + "\n");
+                bool retry = Retry;
                 int tick = Environment.TickCount;
-                // When Retry is true, this loop resends the command and restarts the timer on
-                // every timeout. It only leaves once some byte arrives, so a silent device keeps
-                // it waiting indefinitely.
-                while (serPort.BytesToRead == 0)
+                // The reply is read until its line ending arrives. When Retry is true, the command
+                // is sent once more on the first timeout, and a second timeout fails.
+                while (serPort.BytesToRead == 0 || !(s += serPort.ReadExisting()).EndsWith("\n"))
                 {
                     if (Environment.TickCount - tick > this.TimeOut)
                     {
-                        if (Retry == true)
+                        if (retry == true)
                         {
                             serPort.WriteLine(cmd + "\n");
                             tick = Environment.TickCount;
+                            retry = false;
                         }
                         else
                         {
@@ -207,9 +209,6 @@ namespace obnoNix
                     }
                     Thread.Sleep(1);
                 }
-                // ReadExisting returns whatever has arrived so far, which may be only part of a
-                // longer reply.
-                s = serPort.ReadExisting();
                 success = true;
                 return s;
             }
@@ -234,15 +233,17 @@ namespace obnoNix
                 // Exactly 128 bytes are sent. If data is shorter, Write throws, and the catch
                 // turns that into success = false.
                 serPort.Write(data, 0, 128);
+                bool retry = Retry;
                 int tick = Environment.TickCount;
                 while (serPort.BytesToRead == 0)
                 {
                     if (Environment.TickCount - tick > this.TimeOut)
                     {
-                        if (Retry == true)
+                        if (retry == true)
                         {
                             serPort.Write(data, 0, 128);
                             tick = Environment.TickCount;
+                            retry = false;
                         }
                         else
                         {
@@ -273,15 +274,17 @@ namespace obnoNix
                 if (serPort.BytesToRead > 0)
                     serPort.ReadExisting();
                 serPort.Write(data, start, len);
+                bool retry = Retry;
                 int tick = Environment.TickCount;
                 while (serPort.BytesToRead == 0)
                 {
                     if (Environment.TickCount - tick > this.TimeOut)
                     {
-                        if (Retry == true)
+                        if (retry == true)
                         {
                             serPort.Write(data, start, len);
                             tick = Environment.TickCount;
+                            retry = false;
                         }
                         else
                         {
@@ -411,7 +414,7 @@ namespace obnoNix
                 MessageBox.Show("Fail To Query Device Info", "USG602C", MessageBoxButtons.OK, MessageBoxIcon.Error); 
                 return false;
             }
-            Power = Convert.ToDouble(p);
+            Power = Convert.ToDouble(p, CultureInfo.InvariantCulture);
 
             System.Threading.Thread.Sleep(2);
 
@@ -456,14 +459,14 @@ namespace obnoNix
         public bool SetPower()
         {
             bool success = false;
-            // Power is formatted and parsed with the current culture. The comparison is exact, so
-            // the device has to echo the value with identical precision.
-            string p = Write("powr", this.Power.ToString(), out success); 
+            // Power is formatted and parsed with a '.' decimal point, whatever the culture. The
+            // comparison is exact, so the device has to echo the value with identical precision.
+            string p = Write("powr", this.Power.ToString(CultureInfo.InvariantCulture), out success); 
             if (!success)
             {
                 return false;
             }
-            if (Convert.ToDouble(p) == this.Power)
+            if (Convert.ToDouble(p, CultureInfo.InvariantCulture) == this.Power)
                 return true;
             else
                 return false;
