@@ -150,7 +150,7 @@ namespace obnoNix
                         break;
                       Thread.Sleep(2);
                 }
-                if (tick >= 5000 )
+                if (tick > 5000 )
                 {
                     success = false;
                     return s;
@@ -348,11 +348,14 @@ namespace obnoNix
                     // child key below.
                     keyhkml = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Enum\USB\" + vidpid);
                     keyhkml = keyhkml.OpenSubKey(key);
-                    string friendlyname = keyhkml.GetValue("FriendlyName").ToString();
+                    string friendlyname = Convert.ToString(keyhkml.GetValue("FriendlyName"));
                     // The port name is taken from between the last pair of parentheses in
-                    // FriendlyName. For example, "Device (COM5)" yields "COM5".
+                    // FriendlyName. For example, "Device (COM5)" yields "COM5". A key without
+                    // them is skipped.
                     start = friendlyname.LastIndexOf('(') + 1;
                     end = friendlyname.LastIndexOf(')');
+                    if (end < start)
+                        continue;
                     string comport = friendlyname.Substring(start, end - start);
                     string[] hardwareid = (string[])keyhkml.GetValue("HardwareID");
                     if (comport == portname)
