@@ -50,6 +50,7 @@ namespace UsgControl_602C
                    "USG602C",
                    MessageBoxButtons.OK,
                    MessageBoxIcon.Error);
+                device.Close();
             }
             else
             {
@@ -97,6 +98,7 @@ namespace UsgControl_602C
                         "USG602C",
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
+                    device.Close();
                 }
                 else if(!device.QueryLockStatus())
                 {
@@ -105,6 +107,7 @@ namespace UsgControl_602C
                         "USG602C",
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
+                    device.Close();
                 }
                 else if(!device.Close())
                 {
@@ -139,6 +142,7 @@ namespace UsgControl_602C
                         "USG602C",
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
+                    device.Close();
                 }
                 else if (!device.Close())
                 {
@@ -173,6 +177,7 @@ namespace UsgControl_602C
                         "USG602C",
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
+                    device.Close();
                 }
                 else if (!device.Close())
                 {
@@ -205,6 +210,7 @@ namespace UsgControl_602C
                         "USG602C",
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
+                    device.Close();
                 }
                 else if (!device.Close())
                 {
