@@ -2,7 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Collections.ObjectModel;
 using System.Windows.Forms;
-using System.Resources;
 using Microsoft.Win32;
 using System.Threading;
 using System.Globalization;
@@ -18,7 +17,7 @@ namespace obnoNix
         public string DeviceInfo = string.Empty;
         public string DeviceSN = string.Empty;
         public UInt64 Frequency = 6000000000;
-        public double Power = (double)-50;
+        public double Power = -50;
         public bool Output;
         public bool ExtREF;
         public string PortName
@@ -104,8 +103,6 @@ namespace obnoNix
         }
         public void Write(string cmd)
         {
-            String s = String.Empty;
-
             try
             {
                 serPort.WriteLine(cmd + "\n");
